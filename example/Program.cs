@@ -60,7 +60,7 @@ public class Scene
         g.selectShooter = Objects("selectShooter", 2);
         g.selectEnemy = Objects("selectEnemy", 3);
         g.playEnemy = Objects("playEnemy", 3);
-        g.playHand = g.HandObj = Spot("Hand", 0, 0, 0);
+        g.HandObj = Spot("Hand", 0, 0, 0);
         // The hand shoots along its negative forward, so it is turned to face the camera.
         g.HandObj.transform.rotation = Quaternion.Euler(new Vector3(0, 180, 0));
         g.HandSprite = new SpriteRenderer();
@@ -69,14 +69,14 @@ public class Scene
         g.Number = Sprites("", 10);
         g.Count1 = new SpriteRenderer();
         g.Count2 = new SpriteRenderer();
-        g.RetryButton = Spot("RetryButton", 0, (ButtonY["RetryButton"] - 300) / 100f, 1);
-        g.RetryButton.SetActive(false);
         foreach (var button in ButtonY)
         {
-            GameObject b = button.Key == "RetryButton" ? g.RetryButton : Spot(button.Key, 0, (button.Value - 300) / 100f, 1);
+            GameObject b = Spot(button.Key, 0, (button.Value - 300) / 100f, 1);
             b.tag = "Button";
             new Collider(b, 0.2f);
+            if (button.Key == "RetryButton") g.RetryButton = b;
         }
+        g.RetryButton.SetActive(false);
         // One collider set per enemy where the enemy in play stands; at 10 units, a zone 10
         // degrees above or below the centre is 1.76 units off it.
         g.ColliderType = new GameObject[3];
