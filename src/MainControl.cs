@@ -47,6 +47,7 @@ public class MainControl : MonoBehaviour
     public Animator EndCameraAni;
     public float EndTime;
     private bool isEnd;
+    private bool isReact;
     public Animator[] EnemyAni;
     public Animator DoorAni;
 
@@ -281,9 +282,10 @@ public class MainControl : MonoBehaviour
 
                 CountDown -= Time.deltaTime;
                 // The reaction starts once the end timer has run one second below EndTime, which
-                // leaves the camera move a second to play first.
-                if (CountDown <= EndTime - 1f)
+                // leaves the camera move a second to play first. isReact lets it play only once.
+                if (CountDown <= EndTime - 1f && !isReact)
                 {
+                    isReact = true;
                     // Outcomes: all three zones give DieStep 1 with sound 4, one or two zones give
                     // DieStep 2 with sound 3, and none gives DieStep 3 with sound 2.
                     if(Clears >=3)
@@ -345,6 +347,7 @@ public class MainControl : MonoBehaviour
                 {
                     RetryButton.SetActive(true);
                     isEnd = false;
+                    isReact = false;
                     EndStart = false;
                     Clears = 0;
                     Clear1 = false;

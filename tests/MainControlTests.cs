@@ -113,7 +113,7 @@ public class MainControlTests
             Assert.Equal(0, game.EnemyAni[0].GetInteger("DieStep"));
             scene.Run("wait 1");
             Assert.Equal(step, game.EnemyAni[0].GetInteger("DieStep"));
-            Assert.True(game.EN1Sound[sound].starts > 0);
+            Assert.Equal(1, game.EN1Sound[sound].starts);
             scene.Run("wait 2");
             Assert.True(game.RetryButton.activeSelf);
         }
