@@ -51,8 +51,8 @@ public class MainControl : MonoBehaviour
     public Animator[] EnemyAni;
     public Animator DoorAni;
 
-    private float isHurt;
-    private float isShoot;
+    private float hurtTime;
+    private float shootTime;
     public Animator tempHurt;
     public Animator ShootAni1;
     public Animator ShootAni2;
@@ -96,7 +96,7 @@ public class MainControl : MonoBehaviour
                     // The shoot and hurt values are timers of about 1.1 s. The animators read them
                     // as floats that fall each frame, and they stop falling once they go below
                     // zero.
-                    isShoot = 1.1f;
+                    shootTime = 1.1f;
                     ShootSound[ShooterWho].Play();
                     // The hand aims along its negative forward axis, so the shot ray goes backward
                     // from the hand's own forward.
@@ -164,7 +164,7 @@ public class MainControl : MonoBehaviour
                             
                             // Any hit on an EnemyBody collider starts the hurt animation, even
                             // when the zone was already counted.
-                            isHurt = 1.1f;
+                            hurtTime = 1.1f;
 
                         }
                     }
@@ -213,22 +213,22 @@ public class MainControl : MonoBehaviour
                     selectEnemy[i].transform.position = othersPos.transform.position;
                 }
             }
-            tempHurt.SetFloat("isHurt", isHurt);
+            tempHurt.SetFloat("isHurt", hurtTime);
             if (ShooterWho == 0)
             {
-                ShootAni1.SetFloat("State", isShoot);
+                ShootAni1.SetFloat("State", shootTime);
             }
             else
             {
-                ShootAni2.SetFloat("State", isShoot);
+                ShootAni2.SetFloat("State", shootTime);
             }
-            if (isHurt >= 0)
+            if (hurtTime >= 0)
             {
-                isHurt -= Time.deltaTime;
+                hurtTime -= Time.deltaTime;
             }
-            if (isShoot >= 0)
+            if (shootTime >= 0)
             {
-                isShoot -= Time.deltaTime;
+                shootTime -= Time.deltaTime;
             }
 
             if (isCount)
