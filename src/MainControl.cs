@@ -84,9 +84,9 @@ public class MainControl : MonoBehaviour
             pastMousePosition = nowMousePosition;
             // Rotate around x and y builds up roll over many moves, so z is zeroed each frame to
             // keep the hand upright.
-            Vector3 Orgin = HandObj.transform.rotation.eulerAngles;
-            Orgin.z = 0.0f;
-            HandObj.transform.rotation = Quaternion.Euler(Orgin);
+            Vector3 handAngles = HandObj.transform.rotation.eulerAngles;
+            handAngles.z = 0.0f;
+            HandObj.transform.rotation = Quaternion.Euler(handAngles);
 
 
             if (Input.GetMouseButtonDown(0))
